@@ -132,7 +132,7 @@ namespace game1
             label1.Text = "Побед подряд: 0";
             label1.Location = new Point(97, 21);
             label1.Font = new Font(new FontFamily("Times New Roman"), 16);
-            label1.Size = new Size(180, 23);
+            label1.Size = new Size(180, 30);
             Controls.Add(label1);
 
             // All three difficulty buttons share one handler, which tells them apart by their
@@ -213,7 +213,7 @@ namespace game1
             label1.Text = "Выберите сложность";
             label1.Location = new Point(80, 21);
             label1.Font = new Font(new FontFamily("Times New Roman"), 16);
-            label1.Size = new Size(212, 23);
+            label1.Size = new Size(212, 30);
             Controls.Add(label1);
         }
         /// <summary>
@@ -262,7 +262,7 @@ namespace game1
             label1.Text = "Побед подряд: 0";
             label1.Location = new Point(97, 21);
             label1.Font = new Font(new FontFamily("Times New Roman"), 16);
-            label1.Size = new Size(180, 23);
+            label1.Size = new Size(180, 30);
             for (int i = 0; i < 3; i++)
             {
                 for (int j = 0; j < 3; j++)
