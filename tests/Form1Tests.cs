@@ -38,8 +38,7 @@ namespace game1.Tests
 
         private Button Cell(int i, int j)
         {
-            return form.Controls.OfType<Button>()
-                .Single(b => b.Width == 100 && b.Location == new System.Drawing.Point(25 + 100 * j, 100 + 100 * i));
+            return Cells().Single(b => b.Location == new System.Drawing.Point(25 + 100 * j, 100 + 100 * i));
         }
 
         private Button[] Cells()
