@@ -387,7 +387,7 @@ namespace game1
                         {
                             // Counts X marks in each row; at two it fills the free cells of that
                             // row, blocking a line.
-                            for (int i = 0; i < 3; i++)
+                            for (int i = 0; i < 3 && !EnemyClick; i++)
                             {
                                 for (int j = 0; j < 3; j++)
                                 {
@@ -410,7 +410,7 @@ namespace game1
                         if (!EnemyClick)
                         {
                             // Same check for columns, with the indices swapped so i is the column.
-                            for (int i = 0; i < 3; i++)
+                            for (int i = 0; i < 3 && !EnemyClick; i++)
                             {
                                 for (int j = 0; j < 3; j++)
                                 {
@@ -470,7 +470,7 @@ namespace game1
                             }
                         if (!EnemyClick)
                         {
-                            for (int i = 0; i < 3; i++)
+                            for (int i = 0; i < 3 && !EnemyClick; i++)
                             {
                                 for (int j = 0; j < 3; j++)
                                 {
@@ -494,7 +494,7 @@ namespace game1
                         }
                         if (!EnemyClick)
                         {
-                            for (int i = 0; i < 3; i++)
+                            for (int i = 0; i < 3 && !EnemyClick; i++)
                             {
                                 for (int j = 0; j < 3; j++)
                                 {
@@ -528,7 +528,7 @@ namespace game1
                         }
                         if (!EnemyClick)
                         {
-                            for (int i = 0; i < 3; i++)
+                            for (int i = 0; i < 3 && !EnemyClick; i++)
                             {
                                 for (int j = 0; j < 3; j++)
                                 {
@@ -550,7 +550,7 @@ namespace game1
                         }
                         if (!EnemyClick)
                         {
-                            for (int i = 0; i < 3; i++)
+                            for (int i = 0; i < 3 && !EnemyClick; i++)
                             {
                                 for (int j = 0; j < 3; j++)
                                 {
@@ -616,7 +616,9 @@ namespace game1
                     buttons[i, j].Enabled = false;
                 }
             }
+            Refresh();
             System.Threading.Thread.Sleep(1000);
+            Application.DoEvents();
             for (int i = 0; i < 3; i++)
             {
                 for (int j = 0; j < 3; j++)

@@ -109,6 +109,23 @@ namespace game1.Tests
             Assert.Equal(2, Cells().Count(b => b.Text == "0"));
         }
 
+        [Theory]
+        [InlineData("Normal")]
+        [InlineData("Hard")]
+        public void BlocksOnlyOneOfTwoColumns(string difficulty)
+        {
+            Caption(difficulty).PerformClick();
+            Mark("X", 0, 0);
+            Mark("X", 1, 0);
+            Mark("0", 1, 1);
+            Mark("X", 1, 2);
+
+            Cell(2, 2).PerformClick();
+
+            Assert.Equal("0", Cell(2, 0).Text);
+            Assert.Equal("", Cell(0, 2).Text);
+        }
+
         [Fact]
         public void HardCompletesOwnRowAndSavesLoss()
         {
@@ -136,7 +153,10 @@ namespace game1.Tests
 
             Mark("0", 0, 0);
             Mark("0", 2, 2);
+            // A click made during the end-of-round pause must not land on the next board.
+            form.BeginInvoke(new Action(() => Cell(1, 2).PerformClick()));
             Cell(0, 1).PerformClick();
+            Application.DoEvents();
 
             Assert.Equal(new[] { "Лучщая серия побед:", "1. Normal(x3) 3" }, Records());
             Assert.Equal("Побед подряд: 0", Label());
