@@ -293,7 +293,7 @@ namespace game1
             EnemyClick = false;
             // A player win sets EnemyClick to true, so the EnemyTurn below makes no move on the
             // freshly cleared board.
-            WinСheck();
+            WinCheck();
             // A full board with no win is a draw; the streak is kept and the board cleared.
             if (FullBoard())
             {
@@ -302,7 +302,7 @@ namespace game1
                 ResetBoard();
             }
             EnemyTurn();
-            WinСheck();
+            WinCheck();
         }
         /// <summary>
         /// Ends the current streak, saves it as streak times multiplier and clears the board.
@@ -631,7 +631,7 @@ namespace game1
         /// Checks rows, columns and both diagonals; an X line adds to the streak, a "0" line saves
         /// the streak score and resets it to 0.
         /// </summary>
-        private void WinСheck()
+        private void WinCheck()
         {
             for (int i = 0; i < 3; i++)
             {
