@@ -745,7 +745,7 @@ namespace game1
             StreamReader file = new StreamReader(path);
             // The first line is the header and is kept as the start of the rewritten text.
             line = file.ReadLine();
-            for (int counter = 0; counter < 15; counter++)
+            for (int counter = 0; counter < records.Length; counter++)
             {
                 string line2 = file.ReadLine();
                 records[counter].GetScore(line2);
