@@ -106,12 +106,12 @@ namespace game1
         private Button[,] buttons = new Button[3, 3];
 
         private Label label1 = new Label();
-        private Button button0 = new Button();
-        private Button button1 = new Button();
-        private Button button2 = new Button();
+        private Button newGameButton = new Button();
+        private Button restartButton = new Button();
+        private Button easyButton = new Button();
 
-        private Button button3 = new Button();
-        private Button button4 = new Button();
+        private Button normalButton = new Button();
+        private Button hardButton = new Button();
 
         /// <summary>
         /// Builds every control once; menus and games later only toggle visibility and text.
@@ -137,45 +137,45 @@ namespace game1
 
             // All three difficulty buttons share one handler, which tells them apart by their
             // Text.
-            button2.Click += new EventHandler(Dif);
-            button2.Size = new Size(140, 100);
-            button2.Font = new Font(new FontFamily("Times New Roman"), 16);
-            button2.Location = new Point(105, 300);
-            button2.Text = "Easy";
-            button2.Visible = false;
-            Controls.Add(button2);
+            easyButton.Click += new EventHandler(Dif);
+            easyButton.Size = new Size(140, 100);
+            easyButton.Font = new Font(new FontFamily("Times New Roman"), 16);
+            easyButton.Location = new Point(105, 300);
+            easyButton.Text = "Easy";
+            easyButton.Visible = false;
+            Controls.Add(easyButton);
 
-            button3.Click += new EventHandler(Dif);
-            button3.Size = new Size(140, 100);
-            button3.Font = new Font(new FontFamily("Times New Roman"), 16);
-            button3.Location = new Point(105, 180);
-            button3.Text = "Normal";
-            button3.Visible = false;
-            Controls.Add(button3);
+            normalButton.Click += new EventHandler(Dif);
+            normalButton.Size = new Size(140, 100);
+            normalButton.Font = new Font(new FontFamily("Times New Roman"), 16);
+            normalButton.Location = new Point(105, 180);
+            normalButton.Text = "Normal";
+            normalButton.Visible = false;
+            Controls.Add(normalButton);
 
-            button4.Click += new EventHandler(Dif);
-            button4.Size = new Size(140, 100);
-            button4.Font = new Font(new FontFamily("Times New Roman"), 16);
-            button4.Location = new Point(105, 60);
-            button4.Text = "Hard";
-            button4.Visible = false;
-            Controls.Add(button4);
+            hardButton.Click += new EventHandler(Dif);
+            hardButton.Size = new Size(140, 100);
+            hardButton.Font = new Font(new FontFamily("Times New Roman"), 16);
+            hardButton.Location = new Point(105, 60);
+            hardButton.Text = "Hard";
+            hardButton.Visible = false;
+            Controls.Add(hardButton);
 
-            button0.Click += new EventHandler(NewGame);
-            button0.Size = new Size(200, 32);
-            button0.Font = new Font(new FontFamily("Times New Roman"), 16);
-            button0.Location = new Point(125, 58);
-            button0.Text = "Новая Игра";
-            button0.Visible = false;
-            Controls.Add(button0);
+            newGameButton.Click += new EventHandler(NewGame);
+            newGameButton.Size = new Size(200, 32);
+            newGameButton.Font = new Font(new FontFamily("Times New Roman"), 16);
+            newGameButton.Location = new Point(125, 58);
+            newGameButton.Text = "Новая Игра";
+            newGameButton.Visible = false;
+            Controls.Add(newGameButton);
 
-            button1.Click += new EventHandler(RestartGame);
-            button1.Size = new Size(100, 32);
-            button1.Font = new Font(new FontFamily("Times New Roman"), 16);
-            button1.Location = new Point(25, 58);
-            button1.Text = "Заново";
-            button1.Visible = false;
-            Controls.Add(button1);
+            restartButton.Click += new EventHandler(RestartGame);
+            restartButton.Size = new Size(100, 32);
+            restartButton.Font = new Font(new FontFamily("Times New Roman"), 16);
+            restartButton.Location = new Point(25, 58);
+            restartButton.Text = "Заново";
+            restartButton.Visible = false;
+            Controls.Add(restartButton);
             for (int i = 0; i < 3; i++)
             {
                 for (int j = 0; j < 3; j++)
@@ -205,11 +205,11 @@ namespace game1
                     buttons[i, j].Visible = false;
                 }
             }
-            button0.Visible = false;
-            button1.Visible = false;
-            button2.Visible = true;
-            button3.Visible = true;
-            button4.Visible = true;
+            newGameButton.Visible = false;
+            restartButton.Visible = false;
+            easyButton.Visible = true;
+            normalButton.Visible = true;
+            hardButton.Visible = true;
             label1.Text = "Выберите сложность";
             label1.Location = new Point(80, 21);
             label1.Font = new Font(new FontFamily("Times New Roman"), 16);
@@ -254,11 +254,11 @@ namespace game1
         }
         private void GameStart()
         {
-            button0.Visible = true;
-            button1.Visible = true;
-            button2.Visible = false;
-            button3.Visible = false;
-            button4.Visible = false;
+            newGameButton.Visible = true;
+            restartButton.Visible = true;
+            easyButton.Visible = false;
+            normalButton.Visible = false;
+            hardButton.Visible = false;
             label1.Text = "Побед подряд: 0";
             label1.Location = new Point(97, 21);
             label1.Font = new Font(new FontFamily("Times New Roman"), 16);
